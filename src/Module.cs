@@ -26,19 +26,19 @@ unsafe internal partial class Module
 	unsafe public static extern uint DtbGetClassInfo(uint hContext, uint classId, _tagDBCLASSINFO* info);
 
 	[SuppressUnmanagedCodeSecurity]
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[DllImport("libc")]
 	unsafe public static extern int fclose(_iobuf* stream);
 
 	[SuppressUnmanagedCodeSecurity]
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[DllImport("libc")]
 	unsafe public static extern _iobuf* fopen(sbyte* fileName, sbyte* mode);
 
 	[SuppressUnmanagedCodeSecurity]
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[DllImport("libc")]
 	unsafe public static extern void* calloc(uint count, uint size);
 
 	[SuppressUnmanagedCodeSecurity]
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[MethodImpl(MethodImplOptions.PreserveSig)]
 	unsafe public static extern int NativeRoutine(void* target, uint size, void* source);
 
 	unsafe public static uint EnumDiagnosticCallback(uint flags, sbyte* column1, sbyte* column2, uint other)
@@ -149,9 +149,8 @@ unsafe internal partial class Module
 	unsafe public static uint PrintEndCallback(_tagDBPRN* pInfo, uint abortFlags)
 	{
 		// pInfo is read as a raw address: the output file pointer sits 52 bytes into the print
-		// control block. The cast to int truncates the address, so this only works in a 32-bit
-		// process.
-		_iobuf* file = *(_iobuf**)((int)pInfo + 52);
+		// control block, and bo reads the ANSI path of the output file from byte 60, after it.
+		_iobuf* file = *(_iobuf**)((byte*)pInfo + 52);
 		// The slot can be null when printing never opened a file, and fclose must not be passed
 		// null.
 		if (file != null)
@@ -192,19 +191,19 @@ unsafe internal partial class Module
 		// The parameter block is read by fixed byte offsets: the operation header pointer is at 24
 		// and the running element index is at 40. These offsets must match the native layout
 		// exactly.
-		_tagDCSOPHDR* opHeader = *(_tagDCSOPHDR**)((int)pParams + 24);
-		elementIndex = *(uint*)((int)pParams + 40);
+		_tagDCSOPHDR* opHeader = *(_tagDCSOPHDR**)((byte*)pParams + 24);
+		elementIndex = *(uint*)((byte*)pParams + 40);
 		// The element info block is also read by fixed offsets. The value is at 0, the status and
 		// type bytes are at 4 and 5, and the display index is at 8. ANSI strings start at 12, 76,
 		// 204 and 460, which gives 64, 128 and 256 bytes for the first three.
 		elemInfo.element.value = *(uint*)pElemInfo;
-		elemInfo.element.status = *(byte*)((int)pElemInfo + 4);
-		elemInfo.element.type = *(byte*)((int)pElemInfo + 5);
-		elemInfo.displayIndex = *(uint*)((int)pElemInfo + 8);
-		elemInfo.header = Marshal.PtrToStringAnsi((IntPtr)((int)pElemInfo + 12));
-		elemInfo.status = Marshal.PtrToStringAnsi((IntPtr)((int)pElemInfo + 76));
-		elemInfo.statusDesc = Marshal.PtrToStringAnsi((IntPtr)((int)pElemInfo + 204));
-		elemInfo.statusDetl = Marshal.PtrToStringAnsi((IntPtr)((int)pElemInfo + 460));
+		elemInfo.element.status = *(byte*)((byte*)pElemInfo + 4);
+		elemInfo.element.type = *(byte*)((byte*)pElemInfo + 5);
+		elemInfo.displayIndex = *(uint*)((byte*)pElemInfo + 8);
+		elemInfo.header = Marshal.PtrToStringAnsi((IntPtr)((byte*)pElemInfo + 12));
+		elemInfo.status = Marshal.PtrToStringAnsi((IntPtr)((byte*)pElemInfo + 76));
+		elemInfo.statusDesc = Marshal.PtrToStringAnsi((IntPtr)((byte*)pElemInfo + 204));
+		elemInfo.statusDetl = Marshal.PtrToStringAnsi((IntPtr)((byte*)pElemInfo + 460));
 		// A missing operation header reaches the managed handler as null rather than as a
 		// default-initialized object.
 		if (opHeader != null)
@@ -219,9 +218,9 @@ unsafe internal partial class Module
 		// stored index goes up by one, so the next element sees the next number. For example, 3 in
 		// gives 3 to the handler and 4 in the block.
 		uint result = Backup.DtbLoader.CallCSDtbEnumLdrElements(elementId, elemInfo, opHdr, elementIndex);
-		*(uint*)((int)pParams + 40) = elementIndex + 1;
-		*(int*)((int)pParams + 36) = 0;
-		*(int*)((int)pParams + 32) = 5;
+		*(uint*)((byte*)pParams + 40) = elementIndex + 1;
+		*(int*)((byte*)pParams + 36) = 0;
+		*(int*)((byte*)pParams + 32) = 5;
 		return result;
 	}
 	
@@ -229,17 +228,17 @@ unsafe internal partial class Module
 	{
 		// The header pointer is taken from offset 8 of this parameter block, not 24 as in the
 		// element callback. It is dereferenced without a null check.
-		_tagDCSOPHDR* opHeader = *(_tagDCSOPHDR**)((int)pParams + 8);
+		_tagDCSOPHDR* opHeader = *(_tagDCSOPHDR**)((byte*)pParams + 8);
 		// At offset 21592 the header holds a code. Code 0 records the media object id from offset
 		// 21604, and code 9 records the timestamp from offset 21600. Both are recorded before the
 		// managed handler runs.
-		if (*(int*)((int)opHeader + 21592) == 0)
+		if (*(int*)((byte*)opHeader + 21592) == 0)
 		{
-			Backup.DtbLoader.SetMediaObjectId(*(uint*)((int)opHeader + 21604));
+			Backup.DtbLoader.SetMediaObjectId(*(uint*)((byte*)opHeader + 21604));
 		}
-		if (*(int*)((int)opHeader + 21592) == 9)
+		if (*(int*)((byte*)opHeader + 21592) == 9)
 		{
-			Backup.DtbLoader.SetLastTimeStamp(*(uint*)((int)opHeader + 21600));
+			Backup.DtbLoader.SetLastTimeStamp(*(uint*)((byte*)opHeader + 21600));
 		}
 		Backup.DtbLoader.cDTB_DCSOPHDR opHdr = new Backup.DtbLoader.cDTB_DCSOPHDR();
 		Backup.DtbLoader.LclInitializeCSDcsOpHdr(opHdr);

@@ -738,51 +738,51 @@ namespace Backup
         #region Definitions
         
         /// <summary>
-        /// Explicit offsets with Pack 1 fix every field's byte position, and the record is 84 + 256
-        /// = 340 bytes. Reordering declarations changes nothing; changing an offset changes the
-        /// native layout.
+        /// Sequential with Pack 1, so declaration order fixes every field's byte position, and the
+        /// record is 84 + 256 = 340 bytes. Reordering or resizing a field changes the native layout.
         /// </summary>
-        [StructLayout(LayoutKind.Explicit, Pack = 1)]
+        [StructLayout(LayoutKind.Sequential, Pack = 1)]
         public class cDTB_OBJECT
         {
-            [FieldOffset(0)] public uint objectId;
-            [FieldOffset(4)] public uint nextObjectId;
-            [FieldOffset(8)] public uint prevObjectId;
-            [FieldOffset(12)] public uint childObjectId;
-            [FieldOffset(16)] public uint parentObjectId;
-            [FieldOffset(20)] public uint firstInstanceId;
+            public uint objectId;
+            public uint nextObjectId;
+            public uint prevObjectId;
+            public uint childObjectId;
+            public uint parentObjectId;
+            public uint firstInstanceId;
             /// <summary>
             /// classId is a 4-byte enum, while DtbFindObject and DtbAddSimpleObject take class ids
             /// as uint, so values are cast between them.
             /// </summary>
-            [FieldOffset(24)] public cDTB_CLASS classId;
+            public cDTB_CLASS classId;
             /// <summary>
             /// Holds the cEF_* bits. The select state flags are the ones under cEF_DISK_MASK.
             /// </summary>
-            [FieldOffset(28)] public uint flags;
-            [FieldOffset(32)] public uint attributes;
-            [FieldOffset(36)] public uint instanceCount;
-            [FieldOffset(40)] public uint childInstanceCount;
-            [FieldOffset(44)] public uint accessTime;
-            [FieldOffset(48)] public uint modifyTime;
-            [FieldOffset(52)] public uint createTime;
-            [FieldOffset(56)] public uint deleteTime;
-            [FieldOffset(60)] public uint backupTime;
-            [FieldOffset(64)] public uint loadedTime;
-            [FieldOffset(68)] public uint dataSize;
-            [FieldOffset(72)] public uint other1;
-            [FieldOffset(76)] public uint other2;
-            [FieldOffset(80), MarshalAs(UnmanagedType.U1)] public byte filler;
+            public uint flags;
+            public uint attributes;
+            public uint instanceCount;
+            public uint childInstanceCount;
+            public uint accessTime;
+            public uint modifyTime;
+            public uint createTime;
+            public uint deleteTime;
+            public uint backupTime;
+            public uint loadedTime;
+            public uint dataSize;
+            public uint other1;
+            public uint other2;
+            [MarshalAs(UnmanagedType.U1)] public byte filler;
             /// <summary>
-            /// Bytes 81 and 82 have no field. nameSpace sits at 83, so name starts at the 4-byte
+            /// Bytes 81 and 82 are unused. nameSpace sits at 83, so name starts at the 4-byte
             /// boundary 84.
             /// </summary>
-            [FieldOffset(83), MarshalAs(UnmanagedType.U1)] public byte nameSpace;
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 2)] public byte[] unused;
+            [MarshalAs(UnmanagedType.U1)] public byte nameSpace;
             /// <summary>
             /// ByValTStr with SizeConst 256 keeps at most 255 characters plus a terminating zero,
             /// in the record's default ANSI set.
             /// </summary>
-            [FieldOffset(84), MarshalAs(UnmanagedType.ByValTStr, SizeConst = 256)] public string name;
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 256)] public string name;
         }
 
         /// <summary>
@@ -875,31 +875,31 @@ namespace Backup
         /// <summary>
         /// The four blocks lie end to end with no gaps. Summary ends at 80 + 4 = 84. Device is 32 +
         /// 4 = 36 bytes, so media starts at 84 + 36 = 120. Media is 52 + 4 = 56 bytes, so stream
-        /// starts at 120 + 56 = 176. Growing any block means moving every offset after it.
+        /// starts at 120 + 56 = 176. Growing any block moves every block after it.
         /// </summary>
-        [StructLayout(LayoutKind.Explicit, Pack = 1)]
+        [StructLayout(LayoutKind.Sequential, Pack = 1)]
         public class cDTB_JSTINF
         {
-            [FieldOffset(0)] public cDTB_JSTINF_SUMMARY summary;
-            [FieldOffset(84)] public cDTB_JSTINF_DEVICE device;
-            [FieldOffset(120)] public cDTB_JSTINF_MEDIA media;
-            [FieldOffset(176)] public cDTB_JSTINF_STREAM stream;
+            public cDTB_JSTINF_SUMMARY summary;
+            public cDTB_JSTINF_DEVICE device;
+            public cDTB_JSTINF_MEDIA media;
+            public cDTB_JSTINF_STREAM stream;
         }
 
         /// <summary>
         /// 276 bytes in all. other starts at 20 and runs 252 bytes (cMAX_ALERT_INFO) to 272, where
         /// alertTime begins.
         /// </summary>
-        [StructLayout(LayoutKind.Explicit, Pack = 1)]
+        [StructLayout(LayoutKind.Sequential, Pack = 1)]
         public class cDTB_ALERT
         {
-            [FieldOffset(0)] public uint alertCode;
-            [FieldOffset(4)] public uint alertFlags;
-            [FieldOffset(8)] public uint objectId1;
-            [FieldOffset(12)] public uint objectId2;
-            [FieldOffset(16)] public uint objectId3;
-            [FieldOffset(20), MarshalAs(UnmanagedType.ByValArray, SizeConst = 252)] public byte[] other;
-            [FieldOffset(272)] public uint alertTime;
+            public uint alertCode;
+            public uint alertFlags;
+            public uint objectId1;
+            public uint objectId2;
+            public uint objectId3;
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 252)] public byte[] other;
+            public uint alertTime;
         }
 
         /// <summary>
@@ -924,45 +924,45 @@ namespace Backup
             [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 256)] public string name;
         }
 
-        [StructLayout(LayoutKind.Explicit, Pack = 1)]
+        [StructLayout(LayoutKind.Sequential, Pack = 1)]
         public class cDTB_PRPADDRESS
         {
-            [FieldOffset(0)] public uint xptType;
+            public uint xptType;
             /// <summary>
-            /// The slot from 4 to 24 gives the address 20 bytes. uniqueId stays at 24 however
-            /// Svc.XPTADDR marshals, for a total of 24 + 64 = 88.
+            /// Svc.XPTADDR marshals as 20 bytes, from 4 to 24, so uniqueId starts at 24, for a total
+            /// of 24 + 64 = 88.
             /// </summary>
-            [FieldOffset(4), MarshalAs(UnmanagedType.Struct)] public Svc.XPTADDR address;
-            [FieldOffset(24), MarshalAs(UnmanagedType.ByValArray, SizeConst = 64)] public byte[] uniqueId;
+            [MarshalAs(UnmanagedType.Struct)] public Svc.XPTADDR address;
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 64)] public byte[] uniqueId;
         }
 
         [Serializable]
-        [StructLayout(LayoutKind.Explicit, Pack = 1)]
+        [StructLayout(LayoutKind.Sequential, Pack = 1)]
         public class cDTB_PRPJOBOPTIONS
         {
-            [FieldOffset(0)] public uint numberPasses;
-            [FieldOffset(4)] public uint passDelay;
-            [FieldOffset(8)] public uint openMode;
-            [FieldOffset(12)] public uint jobOptions;
+            public uint numberPasses;
+            public uint passDelay;
+            public uint openMode;
+            public uint jobOptions;
             /// <summary>
             /// 16 ids of 4 bytes end at 80, where deviceObjectId starts. Both counts match
             /// cMAX_JOB_MEDIA and cMAX_JOB_DEVICE.
             /// </summary>
-            [FieldOffset(16), MarshalAs(UnmanagedType.ByValArray, SizeConst = 16)] public uint[] mediaObjectId;
-            [FieldOffset(80), MarshalAs(UnmanagedType.ByValArray, SizeConst = 16)] public uint[] deviceObjectId;
-            [FieldOffset(144)] public uint minimumInstances;
-            [FieldOffset(148)] public uint daysSinceLastAccess;
-            [FieldOffset(152)] public uint autoFormatParentFolder;
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 16)] public uint[] mediaObjectId;
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 16)] public uint[] deviceObjectId;
+            public uint minimumInstances;
+            public uint daysSinceLastAccess;
+            public uint autoFormatParentFolder;
             /// <summary>
             /// 256 bytes end at 412, where the 48-byte password starts; the password ends at 460.
             /// </summary>
-            [FieldOffset(156), MarshalAs(UnmanagedType.ByValTStr, SizeConst = 256)] public string autoFormatName;
-            [FieldOffset(412), MarshalAs(UnmanagedType.ByValTStr, SizeConst = 48)] public string autoFormatPassword;
-            [FieldOffset(460)] public uint compType;
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 256)] public string autoFormatName;
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 48)] public string autoFormatPassword;
+            public uint compType;
             /// <summary>
             /// Ends at 468, the size the job options helpers pass.
             /// </summary>
-            [FieldOffset(464)] public uint encrType;
+            public uint encrType;
         }
 
         [Serializable]
@@ -1001,116 +1001,116 @@ namespace Backup
         }
 
         [Serializable]
-        [StructLayout(LayoutKind.Explicit, Pack = 1)]
+        [StructLayout(LayoutKind.Sequential, Pack = 1)]
         public class cDTB_PRPSET
         {
             /// <summary>
             /// 125 uints of 4 bytes end at 500, where otherInfo starts; the record is 1000 bytes.
             /// </summary>
-            [FieldOffset(0), MarshalAs(UnmanagedType.ByValArray, SizeConst = 125)] public uint[] objectId;
-            [FieldOffset(500), MarshalAs(UnmanagedType.ByValArray, SizeConst = 125)] public uint[] otherInfo;
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 125)] public uint[] objectId;
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 125)] public uint[] otherInfo;
         }
 
         [Serializable]
-        [StructLayout(LayoutKind.Explicit, Pack = 1)]
+        [StructLayout(LayoutKind.Sequential, Pack = 1)]
         public class cDTB_PRPLOGONCONTROL
         {
-            [FieldOffset(0)] public uint accountDisabled;
-            [FieldOffset(4)] public uint accountHasExpirationDate;
-            [FieldOffset(8)] public uint allowUserToChangePassword;
-            [FieldOffset(12)] public uint requirePassword;
-            [FieldOffset(16)] public uint limitGraceLogins;
-            [FieldOffset(20)] public uint graceLoginsAllowed;
-            [FieldOffset(24)] public uint forcePeriodicPasswordChange;
-            [FieldOffset(28)] public uint requireUniquePasswords;
-            [FieldOffset(32)] public uint numberOfConcurrentConnections;
-            [FieldOffset(36)] public uint minimumPasswordLength;
-            [FieldOffset(40)] public uint daysBetweenPasswordChange;
-            [FieldOffset(44)] public uint accountExpirationDate;
-            [FieldOffset(48)] public uint passwordExpirationDate;
+            public uint accountDisabled;
+            public uint accountHasExpirationDate;
+            public uint allowUserToChangePassword;
+            public uint requirePassword;
+            public uint limitGraceLogins;
+            public uint graceLoginsAllowed;
+            public uint forcePeriodicPasswordChange;
+            public uint requireUniquePasswords;
+            public uint numberOfConcurrentConnections;
+            public uint minimumPasswordLength;
+            public uint daysBetweenPasswordChange;
+            public uint accountExpirationDate;
+            public uint passwordExpirationDate;
             /// <summary>
             /// 16 ids, 64 bytes, from 52 to 116.
             /// </summary>
-            [FieldOffset(52), MarshalAs(UnmanagedType.ByValArray, SizeConst = 16)] public uint[] limitToNodeObjectId;
-            [FieldOffset(116)] public uint remainingGraceLogins;
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 16)] public uint[] limitToNodeObjectId;
+            public uint remainingGraceLogins;
             /// <summary>
             /// 48 bytes from 120 to 168, where oldPassword starts and runs 480 bytes.
             /// </summary>
-            [FieldOffset(120), MarshalAs(UnmanagedType.ByValTStr, SizeConst = 48)] public string password;
-            [FieldOffset(168), MarshalAs(UnmanagedType.ByValTStr, SizeConst = 480)] public string oldPassword;
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 48)] public string password;
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 480)] public string oldPassword;
         }
 
         [Serializable]
-        [StructLayout(LayoutKind.Explicit, Pack = 1)]
+        [StructLayout(LayoutKind.Sequential, Pack = 1)]
         public class cDTB_PRPSCHEDULE
         {
-            [FieldOffset(0)] public uint scheduleType;
-            [FieldOffset(4)] public uint lastRunTime;
-            [FieldOffset(8)] public uint startTime;
-            [FieldOffset(12)] public uint executorObjectId;
+            public uint scheduleType;
+            public uint lastRunTime;
+            public uint startTime;
+            public uint executorObjectId;
             /// <summary>
             /// Each array is four 2-byte values, 8 bytes: tapeSets runs 16 to 24 and nextSets 24 to
             /// 32.
             /// </summary>
-            [FieldOffset(16), MarshalAs(UnmanagedType.ByValArray, SizeConst = 4)] public ushort[] tapeSets;
-            [FieldOffset(24), MarshalAs(UnmanagedType.ByValArray, SizeConst = 4)] public ushort[] nextSets;
-            [FieldOffset(32), MarshalAs(UnmanagedType.ByValArray, SizeConst = 4)] public byte[] tapeType;
-            [FieldOffset(36)] public byte endOfWeekDay;
-            [FieldOffset(37)] public byte dayOfWeekMask;
-            [FieldOffset(38)] public byte isBackup;
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 4)] public ushort[] tapeSets;
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 4)] public ushort[] nextSets;
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 4)] public byte[] tapeType;
+            public byte endOfWeekDay;
+            public byte dayOfWeekMask;
+            public byte isBackup;
             /// <summary>
             /// One spare byte, so info starts at 40 after the four single bytes at 36 to 39.
             /// </summary>
-            [FieldOffset(39)] public byte filler;
+            public byte filler;
             /// <summary>
             /// 3840 bytes end at 3880, the size both schedule helpers pass.
             /// </summary>
-            [FieldOffset(40), MarshalAs(UnmanagedType.ByValArray, SizeConst = 3840)] public byte[] info;
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 3840)] public byte[] info;
         }
 
-        [StructLayout(LayoutKind.Explicit, Pack = 1)]
+        [StructLayout(LayoutKind.Sequential, Pack = 1)]
         public class cDTB_FILTER
         {
             /// <summary>
             /// 16 class ids fill bytes 0 to 64.
             /// </summary>
-            [FieldOffset(0), MarshalAs(UnmanagedType.ByValArray, SizeConst = 16)] public uint[] classFilter;
-            [FieldOffset(64)] public uint browseMode;
-            [FieldOffset(68)] public uint flagsRequired;
-            [FieldOffset(72)] public uint flagsNotAllowed;
-            [FieldOffset(76)] public uint backupMode;
-            [FieldOffset(80)] public uint backupTimeOnOrAfter;
-            [FieldOffset(84)] public uint backupTimeOnOrBefore;
-            [FieldOffset(88)] public uint modifyMode;
-            [FieldOffset(92)] public uint modifyTimeOnOrAfter;
-            [FieldOffset(96)] public uint modifyTimeOnOrBefore;
-            [FieldOffset(100)] public uint createMode;
-            [FieldOffset(104)] public uint createTimeOnOrAfter;
-            [FieldOffset(108)] public uint createTimeOnOrBefore;
-            [FieldOffset(112)] public uint deleteMode;
-            [FieldOffset(116)] public uint deleteTimeOnOrAfter;
-            [FieldOffset(120)] public uint deleteTimeOnOrBefore;
-            [FieldOffset(124)] public uint accessMode;
-            [FieldOffset(128)] public uint accessTimeOnOrAfter;
-            [FieldOffset(132)] public uint accessTimeOnOrBefore;
-            [FieldOffset(136)] public uint sizeMode;
-            [FieldOffset(140)] public uint minSize;
-            [FieldOffset(144)] public uint maxSize;
-            [FieldOffset(148)] public uint instanceMode;
-            [FieldOffset(152)] public uint minInstances;
-            [FieldOffset(156)] public uint maxInstances;
-            [FieldOffset(160)] public uint attribRequired;
-            [FieldOffset(164)] public uint attribNotAllowed;
-            [FieldOffset(168)] public uint allowParents;
-            [FieldOffset(172)] public uint allowChildren;
-            [FieldOffset(176)] public uint nameMode;
-            [FieldOffset(180), MarshalAs(UnmanagedType.ByValTStr, SizeConst = 256)] public string includeName;
-            [FieldOffset(436), MarshalAs(UnmanagedType.ByValTStr, SizeConst = 256)] public string excludeName;
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 16)] public uint[] classFilter;
+            public uint browseMode;
+            public uint flagsRequired;
+            public uint flagsNotAllowed;
+            public uint backupMode;
+            public uint backupTimeOnOrAfter;
+            public uint backupTimeOnOrBefore;
+            public uint modifyMode;
+            public uint modifyTimeOnOrAfter;
+            public uint modifyTimeOnOrBefore;
+            public uint createMode;
+            public uint createTimeOnOrAfter;
+            public uint createTimeOnOrBefore;
+            public uint deleteMode;
+            public uint deleteTimeOnOrAfter;
+            public uint deleteTimeOnOrBefore;
+            public uint accessMode;
+            public uint accessTimeOnOrAfter;
+            public uint accessTimeOnOrBefore;
+            public uint sizeMode;
+            public uint minSize;
+            public uint maxSize;
+            public uint instanceMode;
+            public uint minInstances;
+            public uint maxInstances;
+            public uint attribRequired;
+            public uint attribNotAllowed;
+            public uint allowParents;
+            public uint allowChildren;
+            public uint nameMode;
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 256)] public string includeName;
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 256)] public string excludeName;
             /// <summary>
             /// 32 ids, 128 bytes from 692, make the record 820 bytes. includeName and excludeName
             /// take 256 bytes each before it.
             /// </summary>
-            [FieldOffset(692), MarshalAs(UnmanagedType.ByValArray, SizeConst = 32)] public uint[] mediaObjectId;
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 32)] public uint[] mediaObjectId;
         }
         #endregion Definitions
         

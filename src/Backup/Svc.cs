@@ -40,55 +40,55 @@ namespace Backup
 		/// Offsets mirror the native record byte for byte. Moving, resizing or inserting a field
 		/// shifts every later offset.
 		/// </summary>
-		[StructLayout(LayoutKind.Explicit, Pack = 1)]
+		[StructLayout(LayoutKind.Sequential, Pack = 1)]
 		public class cCONNINFO
 		{
 			/// <summary>
 			/// ByValTStr reserves 32 bytes including the terminating null, so at most 31 characters
 			/// survive marshaling. With the default ANSI charset, one byte is one character.
 			/// </summary>
-			[FieldOffset(0)]     [MarshalAs(UnmanagedType.ByValTStr, SizeConst=32)] public string   hostName;
-			[FieldOffset(32)]    [MarshalAs(UnmanagedType.ByValTStr, SizeConst=32)] public string   purpose;
-			[FieldOffset(64)]    public uint referenceCount;
-			[FieldOffset(68)]    public uint srcConnection;
-			[FieldOffset(72)]    public uint dstConnection;
+			[MarshalAs(UnmanagedType.ByValTStr, SizeConst=32)] public string   hostName;
+			[MarshalAs(UnmanagedType.ByValTStr, SizeConst=32)] public string   purpose;
+			public uint referenceCount;
+			public uint srcConnection;
+			public uint dstConnection;
 			/// <summary>
 			/// XPTADDR takes 20 bytes here (type 4 + net 4 + addr 12), which is why the next field
 			/// starts at 96 = 76 + 20.
 			/// </summary>
-			[FieldOffset(76)]    public XPTADDR dstAddress;
-			[FieldOffset(96)]    public uint procState;
-			[FieldOffset(100)]   public uint connState;
-			[FieldOffset(104)]   public uint callNumber;
-			[FieldOffset(108)]   public uint validator;
-			[FieldOffset(112)]   public uint dbConnState;
-			[FieldOffset(116)]   public uint nextPacketId;
-			[FieldOffset(120)]   public uint sendNoTimeouts;
-			[FieldOffset(124)]   public uint sendDelay;
-			[FieldOffset(128)]   public uint maxLogPacketSize;
-			[FieldOffset(132)]   public uint maxPhyPacketSize;
-			[FieldOffset(136)]   public uint watchdogCount;
-			[FieldOffset(140)]   public uint retries;
-			[FieldOffset(144)]   public uint timeout;
-			[FieldOffset(148)]   public uint duplicates;
-			[FieldOffset(152)]   public uint outOfSequence;
-			[FieldOffset(156)]   public uint duplicateCalls;
-			[FieldOffset(160)]   public uint timeouts;
-			[FieldOffset(164)]   public uint sendNack;
-			[FieldOffset(168)]   public uint sendAck;
-			[FieldOffset(172)]   public uint sendInq;
-			[FieldOffset(176)]   public uint sendRquCount;
-			[FieldOffset(180)]   public uint sendSubPacket;
-			[FieldOffset(184)]   public uint sendErrors;
-			[FieldOffset(188)]   public uint recvNack;
-			[FieldOffset(192)]   public uint recvAck;
-			[FieldOffset(196)]   public uint recvInq;
-			[FieldOffset(200)]   public uint recvRquCount;
+			public XPTADDR dstAddress;
+			public uint procState;
+			public uint connState;
+			public uint callNumber;
+			public uint validator;
+			public uint dbConnState;
+			public uint nextPacketId;
+			public uint sendNoTimeouts;
+			public uint sendDelay;
+			public uint maxLogPacketSize;
+			public uint maxPhyPacketSize;
+			public uint watchdogCount;
+			public uint retries;
+			public uint timeout;
+			public uint duplicates;
+			public uint outOfSequence;
+			public uint duplicateCalls;
+			public uint timeouts;
+			public uint sendNack;
+			public uint sendAck;
+			public uint sendInq;
+			public uint sendRquCount;
+			public uint sendSubPacket;
+			public uint sendErrors;
+			public uint recvNack;
+			public uint recvAck;
+			public uint recvInq;
+			public uint recvRquCount;
 			/// <summary>
 			/// The last field ends at 208, which is the size the native side must expect for this
 			/// record.
 			/// </summary>
-			[FieldOffset(204)]   public uint recvSubPacket;
+			public uint recvSubPacket;
 		} // cCONNINFO
 
 		/// <summary>

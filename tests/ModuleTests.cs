@@ -207,7 +207,7 @@ public unsafe class ModuleTests
 		Assert.Equal((88, 24), At<Dtb.cDTB_PRPADDRESS>("uniqueId"));
 		Assert.Equal((468, 412), At<Dtb.cDTB_PRPJOBOPTIONS>("autoFormatPassword"));
 		Assert.Equal((1000, 500), At<Dtb.cDTB_PRPSET>("otherInfo"));
-		Assert.Equal((648, 168), At<Dtb.cDTB_PRPLOGONCONTROL>("oldPassword"));
+		Assert.Equal((936, 168), At<Dtb.cDTB_PRPLOGONCONTROL>("oldPassword"));
 		Assert.Equal((3880, 40), At<Dtb.cDTB_PRPSCHEDULE>("info"));
 		Assert.Equal((820, 692), At<Dtb.cDTB_FILTER>("mediaObjectId"));
 		Assert.Equal((208, 96), At<Svc.cCONNINFO>("procState"));

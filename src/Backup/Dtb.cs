@@ -1034,10 +1034,11 @@ namespace Backup
             [MarshalAs(UnmanagedType.ByValArray, SizeConst = 16)] public uint[] limitToNodeObjectId;
             public uint remainingGraceLogins;
             /// <summary>
-            /// 48 bytes from 120 to 168, where oldPassword starts and runs 480 bytes.
+            /// 48 bytes from 120 to 168, where oldPassword starts and runs 768 bytes (16 of 48) to
+            /// 936, the size both logon control helpers pass.
             /// </summary>
             [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 48)] public string password;
-            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 480)] public string oldPassword;
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 768)] public string oldPassword;
         }
 
         [Serializable]

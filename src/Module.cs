@@ -126,8 +126,9 @@ unsafe internal partial class Module
 	
 	unsafe public static uint PrintStartCallback(_tagDBPRN* pInfo)
 	{
-		// bo receives the print control block before printing starts, and its result is ignored.
-		bo(pInfo);
+		// OpenReportOutputFile receives the print control block before printing starts, and its
+		// result is ignored.
+		OpenReportOutputFile(pInfo);
 		
 		return 0;
 	}
@@ -149,7 +150,8 @@ unsafe internal partial class Module
 	unsafe public static uint PrintEndCallback(_tagDBPRN* pInfo, uint abortFlags)
 	{
 		// pInfo is read as a raw address: the output file pointer sits 52 bytes into the print
-		// control block, and bo reads the ANSI path of the output file from byte 60, after it.
+		// control block, and OpenReportOutputFile reads the ANSI path of the output file from byte
+		// 60, after it.
 		_iobuf* file = *(_iobuf**)((byte*)pInfo + 52);
 		// The slot can be null when printing never opened a file, and fclose must not be passed
 		// null.

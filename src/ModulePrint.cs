@@ -6,7 +6,7 @@ unsafe internal partial class Module
 	/// Opens the report's output file for writing into the print control block, where
 	/// PrintEndCallback closes it. Returns nonzero when the file can't be opened.
 	/// </summary>
-	unsafe public static uint bo(_tagDBPRN* pInfo)
+	unsafe public static uint OpenReportOutputFile(_tagDBPRN* pInfo)
 	{
 		// The ANSI path of the output file starts at byte 60 of the print control block, after
 		// the output file pointer at 52.

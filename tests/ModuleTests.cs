@@ -114,7 +114,7 @@ public unsafe class ModuleTests
 
 			// A file that can't be opened leaves the slot null, and the end leaves it alone.
 			WriteAnsi(control, 60, Path.Combine(path, "missing", "report.txt"));
-			Assert.NotEqual(0u, Module.bo((_tagDBPRN*)control));
+			Assert.NotEqual(0u, Module.OpenReportOutputFile((_tagDBPRN*)control));
 			Assert.Equal(IntPtr.Zero, Marshal.ReadIntPtr(control, 52));
 			Assert.Equal(0u, Module.PrintEndCallback((_tagDBPRN*)control, 1));
 		}

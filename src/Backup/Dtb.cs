@@ -1488,9 +1488,8 @@ namespace Backup
         /// This PID always uses the value cDTB_PID.cPID_MEDIA_CONTROL</summary>
         public static uint DtbGetProperty(uint hContext, uint objectId, cDTB_PRPMEDIACONTROL property)
         {
-            // 128 is volumeTag at 64 plus its 64 bytes. 16777236 equals
-            // cDTB_PID.cPID_MEDIA_CONTROL.
-            return Dtb.DtbGetProperty(hContext, objectId, 16777236, 128, property);
+            // 128 is volumeTag at 64 plus its 64 bytes.
+            return Dtb.DtbGetProperty(hContext, objectId, (uint)cDTB_PID.cPID_MEDIA_CONTROL, 128, property);
         }
         /// <summary>Return a property of type cDTB_PRPLOGS.
         /// Sample use: cDTB_PRPLOGS property;
@@ -1499,9 +1498,8 @@ namespace Backup
         /// This PID always uses the value cDTB_PID.cPID_LOGS</summary>
         public static uint DtbGetProperty(uint hContext, uint objectId, cDTB_PRPLOGS property)
         {
-            // 256 bytes is 64 uint entries of 4 bytes each, matching cMAX_LOGS. 16777219 equals
-            // cDTB_PID.cPID_LOGS.
-            return Dtb.DtbGetProperty(hContext, objectId, 16777219, 256, property);
+            // 256 bytes is 64 uint entries of 4 bytes each, matching cMAX_LOGS.
+            return Dtb.DtbGetProperty(hContext, objectId, (uint)cDTB_PID.cPID_LOGS, 256, property);
         }
         /// <summary>Return a property of type cDTB_PRPJOBOPTIONS.
         /// Sample use: cDTB_PRPJOBOPTIONS property;
@@ -1510,10 +1508,8 @@ namespace Backup
         /// This PID always uses the value cDTB_PID.cPID_BKP_JOB_OPTIONS</summary>
         public static uint DtbGetProperty(uint hContext, uint objectId, cDTB_PRPJOBOPTIONS property)
         {
-            // 468 is encrType at 464 plus its 4 bytes. 16777237 is the value of
-            // cDTB_PID.cPID_BKP_JOB_OPTIONS written as a literal, so the two are kept equal only
-            // by hand.
-            return Dtb.DtbGetProperty(hContext, objectId, 16777237, 468, property);
+            // 468 is encrType at 464 plus its 4 bytes.
+            return Dtb.DtbGetProperty(hContext, objectId, (uint)cDTB_PID.cPID_BKP_JOB_OPTIONS, 468, property);
         }
         /// <summary>Return a property of type cDTB_PRPADDRESS.
         /// Sample use: cDTB_PRPADDRESS property;
@@ -1522,8 +1518,8 @@ namespace Backup
         /// This PID always uses the value cDTB_PID.cPID_ADDRESS</summary>
         public static uint DtbGetProperty(uint hContext, uint objectId, cDTB_PRPADDRESS property)
         {
-            // 88 is uniqueId at 24 plus its 64 bytes. 16777216 equals cDTB_PID.cPID_ADDRESS.
-            return Dtb.DtbGetProperty(hContext, objectId, 16777216, 88, property);
+            // 88 is uniqueId at 24 plus its 64 bytes.
+            return Dtb.DtbGetProperty(hContext, objectId, (uint)cDTB_PID.cPID_ADDRESS, 88, property);
         }
         /// <summary>Return a property of type cDTB_PRPGENERIC.
         /// Sample use: cDTB_PRPGENERIC property;
@@ -1533,9 +1529,8 @@ namespace Backup
         public static uint DtbGetProperty(uint hContext, uint objectId, cDTB_PRPGENERIC property)
         {
             // The record is sequential with Pack 1. Ten 4-byte fields make 40 bytes, then
-            // className adds 33 and name 256: 40 + 33 + 256 = 329. 1090519041 equals
-            // cDTB_PID.cPID_GENERIC.
-            return Dtb.DtbGetProperty(hContext, objectId, 1090519041, 329, property);
+            // className adds 33 and name 256: 40 + 33 + 256 = 329.
+            return Dtb.DtbGetProperty(hContext, objectId, (uint)cDTB_PID.cPID_GENERIC, 329, property);
         }
         /// <summary>Write a property of type cDTB_PRPSCHEDULE. </summary>
         public static uint DtbPutProperty(uint hContext, uint objectId, uint propertyId, cDTB_PRPSCHEDULE property)
@@ -1559,8 +1554,8 @@ namespace Backup
         /// This PID always uses the value cDTB_PID.cPID_LOGS</summary>
         public static uint DtbPutProperty(uint hContext, uint objectId, cDTB_PRPLOGS property)
         {
-            // 256 bytes and the cPID_LOGS literal, as in the matching get helper.
-            return Dtb.DtbPutProperty(hContext, objectId, 16777219, 256, property);
+            // 256 bytes and cPID_LOGS, as in the matching get helper.
+            return Dtb.DtbPutProperty(hContext, objectId, (uint)cDTB_PID.cPID_LOGS, 256, property);
         }
         /// <summary>Write a property of type cDTB_PRPJOBOPTIONS. </summary>
         public static uint DtbPutProperty(uint hContext, uint objectId, uint propertyId, cDTB_PRPJOBOPTIONS property)
@@ -1573,8 +1568,8 @@ namespace Backup
         /// This PID always uses the value cDTB_PID.cPID_GENERIC</summary>
         public static uint DtbPutProperty(uint hContext, uint objectId, cDTB_PRPGENERIC property)
         {
-            // 329 bytes and the cPID_GENERIC literal, as in the matching get helper.
-            return Dtb.DtbPutProperty(hContext, objectId, 1090519041, 329, property);
+            // 329 bytes and cPID_GENERIC, as in the matching get helper.
+            return Dtb.DtbPutProperty(hContext, objectId, (uint)cDTB_PID.cPID_GENERIC, 329, property);
         }
         #endregion helpers
     }

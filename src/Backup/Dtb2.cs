@@ -316,7 +316,7 @@ namespace Backup
         {
             // The size must equal the marshaled size of the class (76 bytes). A mismatch lets
             // native code read or write the wrong length.
-            const UInt32 propertyId = 285212721;
+            const UInt32 propertyId = (UInt32)Dtb.cDTB_PID.cPID_LOADER_GEOMETRY;
             const UInt32 size = 76;
             return DtbGetProperty(hContext, objectId, propertyId, size, property);
 	    }
@@ -327,7 +327,7 @@ namespace Backup
 										    [Out, MarshalAs(UnmanagedType.LPStruct)] Dtb2.cDTB_PRP_LOADER_STATUS property)
         {
             // 3996 bytes, from 666 UInt32 values plus two 666-byte arrays.
-            const UInt32 propertyId = 285212726;
+            const UInt32 propertyId = (UInt32)Dtb.cDTB_PID.cPID_LOADER_STATUS;
             const UInt32 size = 3996;
             return DtbGetProperty(hContext, objectId, propertyId, size, property);
 	    }
@@ -338,7 +338,7 @@ namespace Backup
 										    [Out, MarshalAs(UnmanagedType.LPStruct)] Dtb2.cDTB_PRPCOMMAND property)
         {
             // The same id and size as the command DtbPutProperty wrapper. Keep the two in step.
-            const UInt32 propertyId = 16777249;
+            const UInt32 propertyId = (UInt32)Dtb.cDTB_PID.cPID_COMMAND;
             const UInt32 size = 600;
             return DtbGetProperty(hContext, objectId, propertyId, size, property);
 	    }
@@ -349,7 +349,7 @@ namespace Backup
 										    [Out, MarshalAs(UnmanagedType.LPStruct)] Dtb2.cDTB_PRPSTORAGE property)
         {
             // The same id and size as the storage DtbPutProperty wrapper.
-            const UInt32 propertyId = 1090519059U;
+            const UInt32 propertyId = (UInt32)Dtb.cDTB_PID.cPID_STORAGE;
             const UInt32 size = 8;
             return DtbGetProperty(hContext, objectId, propertyId, size, property);
 	    }
@@ -397,7 +397,7 @@ namespace Backup
 										    UInt32                  objectId,
                                             [In, MarshalAs(UnmanagedType.LPStruct)] Dtb2.cDTB_PRPCOMMAND property)
         {
-            const UInt32 propertyId = 16777249;
+            const UInt32 propertyId = (UInt32)Dtb.cDTB_PID.cPID_COMMAND;
             const UInt32 size = 600;
             return DtbPutProperty(hContext, objectId, propertyId, size, property);
 	    }
@@ -407,7 +407,7 @@ namespace Backup
 										    UInt32                  objectId,
                                             [In, MarshalAs(UnmanagedType.LPStruct)] Dtb2.cDTB_PRPSTORAGE property)
         {
-            const UInt32 propertyId = 1090519059U;
+            const UInt32 propertyId = (UInt32)Dtb.cDTB_PID.cPID_STORAGE;
             const UInt32 size = 8;
             return DtbPutProperty(hContext, objectId, propertyId, size, property);
 	    }

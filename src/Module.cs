@@ -199,8 +199,8 @@ unsafe internal partial class Module
 		// type bytes are at 4 and 5, and the display index is at 8. ANSI strings start at 12, 76,
 		// 204 and 460, which gives 64, 128 and 256 bytes for the first three.
 		elemInfo.element.value = *(uint*)pElemInfo;
-		elemInfo.element.status = *(byte*)((byte*)pElemInfo + 4);
-		elemInfo.element.type = *(byte*)((byte*)pElemInfo + 5);
+		elemInfo.element.status = *((byte*)pElemInfo + 4);
+		elemInfo.element.type = *((byte*)pElemInfo + 5);
 		elemInfo.displayIndex = *(uint*)((byte*)pElemInfo + 8);
 		elemInfo.header = Marshal.PtrToStringAnsi((IntPtr)((byte*)pElemInfo + 12));
 		elemInfo.status = Marshal.PtrToStringAnsi((IntPtr)((byte*)pElemInfo + 76));

@@ -73,11 +73,9 @@ namespace Backup
 		{
             // new String(sbyte*) reads up to the first zero byte and decodes with the system
             // default code page. A null pointer yields an empty string, not null.
-            String tmpStatus = new String(status);
-            String tmpImportName = new String(importName);
             // The handler gets managed copies, so it may keep the strings after the native buffers
             // are released.
-            return m_importDelegate(tmpStatus, tmpImportName, other);
+            return m_importDelegate(new String(status), new String(importName), other);
 		}
 
 
@@ -166,9 +164,7 @@ namespace Backup
 		    sbyte* column2,
 		    UInt32 other)
 		{
-            String tmpcolumn1 = new String(column1);
-            String tmpcolumn2 = new String(column2);
-            return m_connDetailDelegate(flags, tmpcolumn1, tmpcolumn2, other);
+            return m_connDetailDelegate(flags, new String(column1), new String(column2), other);
 		}
 
         // This is a hook to the CS EnumLogs

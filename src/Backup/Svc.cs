@@ -353,10 +353,9 @@ namespace Backup
 		/// </summary>
 		public static string SvcGetMessagePtr(uint messageId) 
 		{
-			IntPtr ptr = NativeMethods.SvcGetMessagePtr(messageId);
 			// PtrToStringAnsi copies the native text into a managed string and returns null when
 			// the pointer is zero. The native memory is not freed here.
-			return Marshal.PtrToStringAnsi(ptr);
+			return Marshal.PtrToStringAnsi(NativeMethods.SvcGetMessagePtr(messageId));
 		}
 
 		/// <summary>
@@ -368,9 +367,8 @@ namespace Backup
 
 		public static string SvcGetErrorMessagePtr(uint errorCode)
 		{
-			IntPtr ptr = NativeMethods.SvcGetErrorMessagePtr(errorCode);
 			// Same copy as above; a zero pointer yields null rather than an exception.
-			return Marshal.PtrToStringAnsi(ptr);
+			return Marshal.PtrToStringAnsi(NativeMethods.SvcGetErrorMessagePtr(errorCode));
 		}
 
 		[DllImport("nnwinsup.dll")]
